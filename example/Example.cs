@@ -38,18 +38,18 @@ public static class Example {
 		var words=line.Trim().Split(' ');
 		var method=typeof(Level).GetMethod(words[0], Type.EmptyTypes);
 		switch(words[0]){
-			case "tap":
+			case "tap" when words.Length>1:
 				var item=GameObject.Find("item_1_"+words[1]);
 				if(item!=null && !Level.pause) item.GetComponent<IPointerClickHandler>().OnPointerClick(new PointerEventData());
 				else Console.WriteLine("question "+words[1]+" is not shown");
 				break;
 			case "miss": level.missClick(); break;
-			case "pinch":
+			case "pinch" when words.Length>1:
 				float d=float.Parse(words[1]);
 				Input.touches=new[]{new Touch(), new Touch{position=new Vector2(100+d, 0), deltaPosition=new Vector2(d, 0)}};
 				break;
 			case "escape": Input.keysDown.Add(KeyCode.Escape); break;
-			case "wait":
+			case "wait" when words.Length>1:
 				for(int i=1; i<float.Parse(words[1])*Application.targetFrameRate; i++) PlayerLoop.Frame();
 				break;
 			default:

@@ -144,7 +144,7 @@
 			float width;
 			float height=0;
 			int start_index=3;
-			TextAsset text=Resources.Load("levels\\"+index+"\\coordinates")as TextAsset;
+			TextAsset text=Resources.Load("levels/"+index+"/coordinates")as TextAsset;
 			string[] split=text.text.Split('\n');
 			shine_list=split[2].Split(';');
 			StartCoroutine(randomShine());
@@ -156,9 +156,9 @@
 			Level_Manager.setTimer(float.Parse(split[0]));
 			
 			if(float.Parse(split[1])==0){
-			GameObject.Find("background_level").GetComponent<Image>().overrideSprite=Resources.Load<Sprite>("levels\\"+index+"\\background");
+			GameObject.Find("background_level").GetComponent<Image>().overrideSprite=Resources.Load<Sprite>("levels/"+index+"/background");
 			}else{
-			GameObject.Find("background_level").GetComponent<Image>().overrideSprite=Resources.Load<Sprite>("levels\\"+split[1]+"\\background");
+			GameObject.Find("background_level").GetComponent<Image>().overrideSprite=Resources.Load<Sprite>("levels/"+split[1].Trim()+"/background");
 			}
 			
 			for(int i=start_index;i<split.Length;i++){
@@ -194,7 +194,7 @@
 
 			if(isTextItems==false){
 				go2.GetComponent<Image>().color=new Color32(255,255,255,255);
-				go2.GetComponent<Image>().overrideSprite=Resources.Load<Sprite>("levels\\"+index+"\\"+(i-(start_index-1)));
+				go2.GetComponent<Image>().overrideSprite=Resources.Load<Sprite>("levels/"+index+"/"+(i-(start_index-1)));
 			}else{
 				go2.GetComponent<Image>().color=new Color32(0,0,0,0);
 				go2.transform.GetChild(0).GetComponent<Text>().text=LanguageManager.Instance.GetTextValue(split[i].Split(' ')[4].Replace("\r",string.Empty)).ToLower();
@@ -356,7 +356,7 @@
 			pause=true;	
 			}else{
 			background_exit.SetActive(false);
-			pause=false;
+			pause=gameover||background_win.activeSelf||background_pause.activeSelf;
 			}
 		}
 		
@@ -405,7 +405,8 @@
 		
 		// Создание рандомных бликов на фоне уровня.
 		IEnumerator randomShine(){
-			while(!pause){
+			while(true){
+				if(pause){ yield return null; continue; }
 				int i=UnityEngine.Random.Range(0,shine_list.Length);
 				float x=float.Parse(shine_list[i].Split(' ')[0]);
 				float y=float.Parse(shine_list[i].Split(' ')[1]);

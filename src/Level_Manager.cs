@@ -38,7 +38,7 @@
 		
 		// Загрузка следующего уровня, после последнего - фон завершения игры.
 		public static void loadNextLevel(GameObject background_game_completed){
-			if(Resources.Load("levels\\"+(index+1)+"\\coordinates")!=null){
+			if(Resources.Load("levels/"+(index+1)+"/coordinates")!=null){
 				index++;
 				SceneLoader.loadScene(SceneLoader.Scenes.Level);
 			}else{

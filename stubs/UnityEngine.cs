@@ -141,7 +141,7 @@ namespace UnityEngine {
 	// Resources/ рядом со сборкой: текст даёт TextAsset, картинка — Sprite.
 	public static class Resources {
 		public static Object Load(string path){
-			var file=Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('\\', '/'));
+			var file=Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			var dir=Path.GetDirectoryName(file);
 			var found=Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(file)+".*").FirstOrDefault() : null;
 			if(found==null) return null;

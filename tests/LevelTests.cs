@@ -50,6 +50,15 @@ public class LevelTests {
 		Assert.Equal(2, Level_Manager.getIndex());
 		Assert.Equal("background", level.background_level.overrideSprite.name);
 		Assert.All(shown(level.panel, "item_2_"), a=>Assert.Matches("^[а-яё]+$", a.transform.GetChild(0).GetComponent<Text>().text));
+		// Уровень с концами строк CRLF берёт фон другого уровня.
+		var dir=Path.Combine(System.AppContext.BaseDirectory, "Resources", "levels");
+		Directory.CreateDirectory(Path.Combine(dir, "5"));
+		File.WriteAllText(Path.Combine(dir, "5", "coordinates.txt"), File.ReadAllText(Path.Combine(dir, "2", "coordinates.txt")).Replace("\n", "\r\n"));
+		try{
+			Level_Manager.setIndex(5);
+			start();
+			Assert.Equal("background", level.background_level.overrideSprite?.name);
+		}finally{ Directory.Delete(Path.Combine(dir, "5"), true); }
 	}
 
 	[Fact]
@@ -91,6 +100,8 @@ public class LevelTests {
 		Assert.Equal(21, PlayerPrefs.GetInt("level_1_score"));
 		Assert.Equal(3, stars);
 		Assert.Equal(1, PlayerPrefs.GetInt("level_2_unlocked"));
+		run("button_back", "button_back", "wait 130");
+		Assert.False(level.background_lose.activeSelf);
 	}
 
 	[Fact]
@@ -136,6 +147,8 @@ public class LevelTests {
 		Assert.True(level.background_exit.activeSelf && Level.pause);
 		run("escape");
 		Assert.False(level.background_exit.activeSelf || Level.pause);
+		run("button_pause", "button_back", "button_back");
+		Assert.True(Level.pause);
 		var old=level;
 		Assert.True(Example.command("button_repeat"));
 		Assert.NotSame(old, level);
@@ -192,7 +205,7 @@ public class LevelTests {
 	public void aShineAppearsAtALevelPointAndNoMoreWhilePaused(){
 		start();
 		var shine=shown(level.pivot, "shine_prefab").Single().transform.localPosition;
-		var points=Resources.Load<TextAsset>("levels\\1\\coordinates").text.Split('\n')[2].Split(';');
+		var points=Resources.Load<TextAsset>("levels/1/coordinates").text.Split('\n')[2].Split(';');
 		Assert.Contains(shine.x+" "+shine.y, points);
 		run("button_pause", "wait 11");
 		Assert.Empty(shown(level.pivot, "shine_prefab"));
